@@ -1,0 +1,31 @@
+using System;
+using torneTec.SystemDesk.Core;
+using torneTec.SystemDesk.Core.Messages;
+using System.Diagnostics.CodeAnalysis;
+
+namespace torneTec.SystemDesk.Plugins.ImportExport.DbcImport.Messages
+{
+    /// <summary>
+    /// "Error while processing keyword BU_ with invalid parameter." 
+    /// </summary>
+    /// <remarks>
+    /// Object messages are failure messages signaling an error whose cause is 
+    /// a mis-behaviour of the affected object.
+    /// </remarks>
+    public class BUKeyWordInvalidParameterErrorMessage : ErrorMessage
+    {
+        public BUKeyWordInvalidParameterErrorMessage()
+		{
+	        ModuleName = "DbcImport";
+	        MainModuleNumber = 103;
+	        SubModuleNumber = 30;
+	        MessageCode = 1000;
+	        DialogFormat = DialogFormat.Task;
+		}
+    }
+}
+
+
+
+
+// ========== END OF FILE ==========
