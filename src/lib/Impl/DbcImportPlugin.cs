@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using torneTec.SystemDesk.Core.MessageHelper;
 using torneTec.SystemDesk.Core.Messages;
 using torneTec.SystemDesk.Entities.EntityFoundation.Core;
-using torneTec.SystemDesk.Entities.Processes;
 using torneTec.SystemDesk.Entities.Systems;
 using torneTec.SystemDesk.ImportExportBasics;
 using torneTec.SystemDesk.ImportExportBasics.ImportWizard;
