@@ -2032,7 +2032,7 @@ namespace torneTec.SystemDesk.Plugins.ImportExport.DbcImport.Internal
                 CheckResult(multiplexedIPdu,
                             multiplexedIPdu.TrySetStaticPart(CreateNewStaticPart(0, 0, 1, multiplexedIPdu)));
                 var signalIPduDummy = multiplexedIPdu.StaticPart.IPdu;
-                CheckResult(signalIPduDummy, signalIPduDummy.TrySetLength(0));
+                CheckResult(signalIPduDummy, signalIPduDummy.TrySetLength(multiplexedIPdu.Length));
                 while (signalIPdu.SignalToPduMappings.Count > 0)
                 {
                     signalIPdu.MoveSignalToPduMappingTo(signalIPdu.SignalToPduMappings[0], signalIPduDummy.SignalToPduMappings,
