@@ -32,7 +32,7 @@ namespace torneTec.DbcParserBridge
     {
         private const int Ok = 0, Error = 1, Warning = 2, FileNotOpened = 4, BreakByUser = 5, LanguageNotFound = 7;
         private const string Number = @"[-+]?(?:\d+\.?\d*|\.\d+)(?:[eE][-+]?\d+)?";
-        private const string Object = @"(?:BU_\s+(?<node>\w+)\s+|BO_\s+(?<id>\d+)\s+|SG_\s+(?<id>\d+)\s+(?<signal>\w+)\s+|EV_\s+(?<env>\w+)\s+)?";
+        private const string CommentedObject = @"(?:BU_\s+(?<node>\w+)\s+|BO_\s+(?<id>\d+)\s+|SG_\s+(?<id>\d+)\s+(?<signal>\w+)\s+|EV_\s+(?<env>\w+)\s+)?";
         private const string Pairs = @"(?<pairs>(?:\s+" + Number + @"\s+""[^""]*"")*)\s*;$";
 
         private static readonly HashSet<string> LineKeywords = new HashSet<string> { "VERSION", "NS_", "BS_", "BU_", "BO_", "SG_" };
@@ -50,10 +50,10 @@ namespace torneTec.DbcParserBridge
             { "SG_", Pattern(@"^SG_\s+(?<name>\w+)\s*(?<mux>M|m\d+)?\s*:\s*(?<start>\d+)\s*\|\s*(?<length>\d+)\s*@\s*(?<order>[01])\s*(?<sign>[+-])\s*" +
                 @"\(\s*(?<factor>" + Number + @")\s*,\s*(?<offset>" + Number + @")\s*\)\s*\[\s*(?<min>" + Number + @")\s*\|\s*(?<max>" + Number +
                 @")\s*\]\s*""(?<unit>[^""]*)""(?<receivers>.*)$") },
-            { "CM_", Pattern(@"^CM_\s+" + Object + @"""(?<text>.*)""\s*;$") },
+            { "CM_", Pattern(@"^CM_\s+" + CommentedObject + @"""(?<text>.*)""\s*;$") },
             { "BA_DEF_", Pattern(@"^BA_DEF_\s+(?:(?:BU_|BO_|SG_|EV_)\s+)?""(?<name>[^""]*)""\s+(?<type>INT|HEX|FLOAT|STRING|ENUM)\b(?<rest>.*);$") },
             { "BA_DEF_DEF_", Pattern(@"^BA_DEF_DEF_\s+""(?<name>[^""]*)""\s+(?<value>""[^""]*""|[^\s;]+)\s*;$") },
-            { "BA_", Pattern(@"^BA_\s+""(?<name>[^""]*)""\s+" + Object + @"(?<value>""[^""]*""|[^\s;]+)\s*;$") },
+            { "BA_", Pattern(@"^BA_\s+""(?<name>[^""]*)""\s+" + CommentedObject + @"(?<value>""[^""]*""|[^\s;]+)\s*;$") },
             { "VAL_TABLE_", Pattern(@"^VAL_TABLE_\s+(?<name>\w+)" + Pairs) },
             { "VAL_", Pattern(@"^VAL_\s+(?:(?<id>\d+)\s+(?<signal>\w+)|(?<env>\w+))" + Pairs) }
         };
