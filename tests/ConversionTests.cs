@@ -87,6 +87,9 @@ namespace DbcImport.Tests
             Assert.Equal("Speed", triggering.Name);
             Assert.Equal(new object[] { ecus[0].Connectors[0].OutgoingSignalPorts[0], ecus[1].Connectors[0].IncomingSignalPorts[0] },
                 triggering.SignalPorts.AliveTargets);
+
+            var backward = Import("VERSION \"1.0B\"\nBU_: Engine Dash\nBO_ 100 EngineData: 8 Engine\n SG_ Temp : 12|12@0- (1,-40) [0|0] \"degC\" Dash\n");
+            Assert.Equal(12, Mapping(IPdu(backward, "EngineData"), "Temp").StartPosition);
         }
 
         [Fact]
@@ -134,16 +137,17 @@ namespace DbcImport.Tests
         [Fact]
         public void AttributesSetTimingAndBaudrate()
         {
-            var results = Import(Nodes + "BO_ 100 A: 8 Engine\nBO_ 101 B: 8 Engine\n" +
+            var results = Import(Nodes + "BO_ 100 A: 8 Engine\nBO_ 101 B: 8 Engine\nBO_ 102 C: 8 Engine\n" +
                 "BA_DEF_ BO_ \"GenMsgCycleTime\" INT 0 65535;\nBA_DEF_ \"Baudrate\" INT 0 1000000;\n" +
                 "BA_DEF_DEF_ \"GenMsgCycleTime\" 100;\nBA_DEF_DEF_ \"GenMsgNrOfRepetition\" 2;\n" +
                 "BA_ \"GenMsgCycleTime\" BO_ 101 20;\nBA_ \"GenMsgDelayTime\" BO_ 100 5;\nBA_ \"GenMsgNrOfRepetition\" BO_ 100 3;\n" +
-                "BA_ \"Baudrate\" 500000;\nBA_ \"GenMsgStartDelayTime\" BO_ 100 1;\nBA_ \"GenMsgStartDelayTime\" BO_ 101 1;\n");
+                "BA_ \"GenMsgCycleTimeus\" BO_ 102 20000;\nBA_ \"Baudrate\" 500000;\nBA_ \"GenMsgStartDelayTime\" BO_ 100 1;\nBA_ \"GenMsgStartDelayTime\" BO_ 101 1;\n");
 
             var a = IPdu(results, "A").IPduTimingSpecification;
             var b = IPdu(results, "B").IPduTimingSpecification;
             Assert.Equal(0.1, a.TransmissionModeDeclaration.TransmissionModeTrueTiming.CyclicTiming.TimePeriod.Value);
             Assert.Equal(0.02, b.TransmissionModeDeclaration.TransmissionModeTrueTiming.CyclicTiming.TimePeriod.Value);
+            Assert.Equal(0.02, IPdu(results, "C").IPduTimingSpecification.TransmissionModeDeclaration.TransmissionModeTrueTiming.CyclicTiming.TimePeriod.Value);
             Assert.Equal(0.005, a.MinimumDelay);
             Assert.Equal(3, a.TransmissionModeDeclaration.TransmissionModeTrueTiming.EventControlledTiming.NumberOfRepetitions);
             Assert.Equal(2, b.TransmissionModeDeclaration.TransmissionModeTrueTiming.EventControlledTiming.NumberOfRepetitions);

@@ -664,7 +664,7 @@ namespace torneTec.SystemDesk.Plugins.ImportExport.DbcImport.Internal
                             break;
 
                         case "B":
-                            Context.BitOrderForward = true;
+                            Context.BitOrderForward = false;
                             break;
                         default:
                             return
@@ -1649,7 +1649,7 @@ namespace torneTec.SystemDesk.Plugins.ImportExport.DbcImport.Internal
             {
                 if (true == CreateTransmissionModeConditionCyclic(frame))
                 {
-                    var result = frame.IPduTimingSpecification.TransmissionModeDeclaration.TransmissionModeTrueTiming.CyclicTiming.TimePeriod.TrySetValue(value / (double)1000);
+                    var result = frame.IPduTimingSpecification.TransmissionModeDeclaration.TransmissionModeTrueTiming.CyclicTiming.TimePeriod.TrySetValue(value / (attributeName == "GenMsgCycleTimeus" ? (double)1000000 : (double)1000));
                     if (!result)
                     {
                         return SubmitWarningMessage(new InvalidValueWarningMsg(value, attributeName),
