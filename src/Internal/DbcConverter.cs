@@ -358,8 +358,8 @@ namespace torneTec.SystemDesk.Plugins.ImportExport.DbcImport.Internal
         /// <param name="messageId"> The id of the attributed message. </param>
         /// <param name="intValue"> The attribut's value as number. </param>
         /// <returns> Operation was performed correctly - else the parser will stop with error message. </returns>
-        protected bool OnAttributeValueCallback_BA(int /* vtype */__p1, int /* type */__p2, string attributeName,
-            string /* type2*/__p4, uint messageId, string /* ecuName */__p6, string /* extId */__p7, string /* name value */stringValue,
+        protected bool OnAttributeValueCallback_BA(int valueType, int objectType, string attributeName,
+            string signalName, uint messageId, string nodeName, string envVarName, string /* name value */stringValue,
             int /* value */intValue, double /* value2 */doubleValue)
         {
             importPlugin.DoProgressImport();
@@ -384,14 +384,14 @@ namespace torneTec.SystemDesk.Plugins.ImportExport.DbcImport.Internal
         ///     2 = String
         ///     3 = Enum
         /// </summary>
-        /// <param name="__p1"> The type of the attribute. </param>
+        /// <param name="valueType"> The type of the attribute. </param>
         /// <param name="attributeName"> The attribute name. </param>
-        /// <param name="p__3"> The min value. </param>
+        /// <param name="stringValue"> the default value as text. </param>
         /// <param name="intValue"> the default value as number. </param>
         /// <param name="doubleValue"> the default value as float. </param>
         /// <returns> Operation was performed correctly - else the parser will stop with error message. </returns>
-        protected bool OnAttributeCallback_Ba_Def_Def(int /* dbc_attribute_valtype__enum aType */__p1,
-            string attributeName, string p__3, Int32 intValue, double doubleValue)
+        protected bool OnAttributeCallback_Ba_Def_Def(int /* dbc_attribute_valtype__enum aType */valueType,
+            string attributeName, string stringValue, Int32 intValue, double doubleValue)
         {
             importPlugin.DoProgressImport();
             try
