@@ -64,8 +64,7 @@ namespace torneTec.SystemDesk.Plugins.ImportExport.DbcImport
                 throw new ArgumentException("DBC Import started for unsupported target.");
             }
 
-            bool result = base.DoImport(hint, out messages);
-            return result;
+            return base.DoImport(hint, out messages);
         }
 
         public override bool DoImportNonInteractive(Object hint, out SubmittedMessageAdapter messages)

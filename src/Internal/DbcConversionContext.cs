@@ -58,7 +58,6 @@ namespace torneTec.SystemDesk.Plugins.ImportExport.DbcImport.Internal
 
 			idToIPduFrameMapping.Clear();
 			ecuInstanceList.Clear();
-			idToIPduFrameMapping.Clear();
 			iPduToIdMapping.Clear();
 			signalToIpduMappingDictionary.Clear();
 		}

@@ -856,16 +856,16 @@ namespace torneTec.SystemDesk.Plugins.ImportExport.DbcImport.Internal
 
             // create OutgoingIPduPort
             var ecu = Context.PduFrameSenderEcu;
-            var ecu1Connector = ecu.Connectors[0];
+            var ecuConnector = ecu.Connectors[0];
             IPduPortValue outgoingIPduPort;
-            if (ecu1Connector.OutgoingIPduPorts.Count == 0)
+            if (ecuConnector.OutgoingIPduPorts.Count == 0)
             {
-                outgoingIPduPort = ecu1Connector.AddNewOutgoingIPduPort();
+                outgoingIPduPort = ecuConnector.AddNewOutgoingIPduPort();
                 CheckResult(outgoingIPduPort, outgoingIPduPort.TrySetName(ecu.Name + "_" + Resources.IPduOutportName));
             }
             else
             {
-                outgoingIPduPort = ecu1Connector.OutgoingIPduPorts[0];
+                outgoingIPduPort = ecuConnector.OutgoingIPduPorts[0];
             }
             CheckResult(iPduTriggering, iPduTriggering.TryAddIPduPort(outgoingIPduPort));
 
@@ -875,16 +875,16 @@ namespace torneTec.SystemDesk.Plugins.ImportExport.DbcImport.Internal
             {
                 if (Context.EcuInstanceList.TryGetValue(ecuName, out ecu))
                 {
-                    ecu1Connector = ecu.Connectors[0];
-                    if (ecu1Connector.IncomingIPduPorts.Count == 0)
+                    ecuConnector = ecu.Connectors[0];
+                    if (ecuConnector.IncomingIPduPorts.Count == 0)
                     {
-                        incomingIPduPort = ecu1Connector.AddNewIncomingIPduPort();
+                        incomingIPduPort = ecuConnector.AddNewIncomingIPduPort();
                         CheckResult(incomingIPduPort,
                                     incomingIPduPort.TrySetName(ecu.Name + "_" + Resources.IPduInportName));
                     }
                     else
                     {
-                        incomingIPduPort = ecu1Connector.IncomingIPduPorts[0];
+                        incomingIPduPort = ecuConnector.IncomingIPduPorts[0];
                     }
                     iPduTriggering.TryAddIPduPort(incomingIPduPort);
                 }
@@ -1318,11 +1318,8 @@ namespace torneTec.SystemDesk.Plugins.ImportExport.DbcImport.Internal
                 else
                 {
                     // LSB == 0
-                    double rationalOffset = offset;
-                    double rationalFactor = factor;
-
                     var rationalConversion = new RationalConversion(newScaling);
-                    rationalConversion.SetRational(rationalOffset, 1.0, rationalFactor, 0.0, 0, 0);
+                    rationalConversion.SetRational(offset, 1.0, factor, 0.0, 0, 0);
                     CheckResult(newScaling, newScaling.TrySetInternalToPhysConversion(rationalConversion));
                 }
                 if (bUnit)
@@ -1620,7 +1617,7 @@ namespace torneTec.SystemDesk.Plugins.ImportExport.DbcImport.Internal
             {
                 if (true == CreateTransmisssionModeConditionEvent(frame))
                 {
-                    var result = frame.IPduTimingSpecification.TrySetMinimumDelay(value / (double)1000);
+                    var result = frame.IPduTimingSpecification.TrySetMinimumDelay(value / 1000.0);
                     if (!result)
                     {
                         return SubmitWarningMessage(new InvalidValueWarningMsg(value, attributeName),
@@ -1649,7 +1646,7 @@ namespace torneTec.SystemDesk.Plugins.ImportExport.DbcImport.Internal
             {
                 if (true == CreateTransmissionModeConditionCyclic(frame))
                 {
-                    var result = frame.IPduTimingSpecification.TransmissionModeDeclaration.TransmissionModeTrueTiming.CyclicTiming.TimePeriod.TrySetValue(value / (attributeName == "GenMsgCycleTimeus" ? (double)1000000 : (double)1000));
+                    var result = frame.IPduTimingSpecification.TransmissionModeDeclaration.TransmissionModeTrueTiming.CyclicTiming.TimePeriod.TrySetValue(value / (attributeName == "GenMsgCycleTimeus" ? 1000000.0 : 1000.0));
                     if (!result)
                     {
                         return SubmitWarningMessage(new InvalidValueWarningMsg(value, attributeName),
@@ -1789,7 +1786,7 @@ namespace torneTec.SystemDesk.Plugins.ImportExport.DbcImport.Internal
                 ((PhysicalChannelValue)channel).FrameTriggerings.Cast<CanFrameTriggeringValue>()
                 .Where(triggering => null != triggering)
                 .Where(triggering => null != triggering.Frame)
-                .Where(triggering => triggering.Identifier == (long)messageID)
+                .Where(triggering => triggering.Identifier == messageID)
                     .FirstOrDefault();
 
             //Frame triggering with messageID found
@@ -1991,10 +1988,9 @@ namespace torneTec.SystemDesk.Plugins.ImportExport.DbcImport.Internal
                 signalInstance.Signal.SystemSignal.TrySetName(name);
             }
 
-            foreach (var signalTriggerings in signalInstance.Signal.ISignalTriggerings.AliveTargets)
+            foreach (ISignalTriggeringValue signalTriggering in signalInstance.Signal.ISignalTriggerings.AliveTargets)
             {
-                var sT = (ISignalTriggeringValue)signalTriggerings;
-                sT.TrySetName(name);
+                signalTriggering.TrySetName(name);
             }
         }
 
