@@ -60,6 +60,7 @@ namespace torneTec.SystemDesk.Plugins.ImportExport.DbcImport.Internal
 			ecuInstanceList.Clear();
 			iPduToIdMapping.Clear();
 			signalToIpduMappingDictionary.Clear();
+			signalInstanceToMessageIdMapping.Clear();
 		}
 		#region propertie
 
