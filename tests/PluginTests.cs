@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using torneTec.SystemDesk.Core;
 using torneTec.SystemDesk.Core.MessageHelper;
 using torneTec.SystemDesk.Entities.Projects;
 using torneTec.SystemDesk.Entities.Systems;
@@ -59,7 +60,13 @@ namespace DbcImport.Tests
             Assert.Equal(new[] { "Syntax error in SG_ statement", "5" }, Assert.IsType<InvalidDbcFileErrorMessage>(Messages.Single()).Parameters);
 
             Assert.Null(ImportFiles(Path.Combine(Path.GetTempPath(), "missing", "None.dbc")));
-            Assert.Equal("DBC_ERROR_FILE_COULD_NOT_BE_OPENED_FOR_PARSING", Assert.IsType<ImportNotPossibleMessage>(Messages.Single()).Parameters.Single());
+            var notPossible = Assert.IsType<ImportNotPossibleMessage>(Messages.Single());
+            Assert.Equal("DBC_ERROR_FILE_COULD_NOT_BE_OPENED_FOR_PARSING", notPossible.Parameters.Single());
+            Assert.Equal(Severity.Error, notPossible.Severity);
+
+            Assert.NotNull(Import(Nodes + "BO_ 100 A: 8 Engine\n SG_ A : 0|8@1+ (1,0) [0|0] \"\" Dash\n"));
+            var readingWarning = Assert.IsType<FileReadingWarningMessage>(Messages.Single());
+            Assert.Equal(new[] { "ISignalTriggering", "'ISignalTriggering'" }, readingWarning.Parameters.Take(2));
 
             Assert.NotNull(Import(Nodes + "#---\n" + Message + "FOO_ 1\n"));
             var warning = Assert.IsType<DbcFileWarningMessage>(Messages.Single());

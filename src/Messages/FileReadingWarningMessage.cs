@@ -21,8 +21,8 @@ namespace torneTec.SystemDesk.Plugins.ImportExport.DbcImport.Messages
 	        SubModuleNumber = 30;
 	        MessageCode = 1028;
 	        DialogFormat = DialogFormat.Task;
-	        AddParameter(elementName);
 	        AddParameter(elementType);
+	        AddParameter(elementName);
 	        AddParameter(message);
 		}
     }

@@ -15,7 +15,7 @@ namespace torneTec.SystemDesk.Plugins.ImportExport.DbcImport.Messages
     /// one Error Message may be the first message printed within a command and the actual
     /// starting point of the cause tree.
     /// </remarks>
-    public class ImportNotPossibleMessage : InfoMessage
+    public class ImportNotPossibleMessage : ErrorMessage
     {
         public ImportNotPossibleMessage(String errorMessage)
 		{

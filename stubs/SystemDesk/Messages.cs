@@ -156,17 +156,6 @@ namespace torneTec.SystemDesk.Core.Messages
         {
         }
     }
-
-    /// <summary>
-    /// A message of severity Information.
-    /// </summary>
-    public class InfoMessage : RawMessage
-    {
-        public InfoMessage()
-            : base(Severity.Information)
-        {
-        }
-    }
 }
 
 namespace torneTec.SystemDesk.Core.MessageHelper
